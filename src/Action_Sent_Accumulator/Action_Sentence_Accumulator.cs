@@ -5,9 +5,7 @@ using System.Runtime.InteropServices;
 using Microsoft.Kinect;
 using System.Windows;
 using System.Windows.Controls;
-using WpfAppTest.Kinect_Skel;
 using System.ComponentModel;
-using WpfAppTest.Kinect_Audio;
 using WpfAppTest.Kinect_Speech;
 using System.Media;
 using System.Diagnostics;
@@ -218,6 +216,62 @@ namespace WpfAppTest.Action_Sent_Accumulator
                             NotifyPropertyChanged("apps to handle");
                             focuseFlag = false;
                             Kinect_Audio_Manager.spchRec.PropertyChanged += nextLeft_audioMan_PropertyChanged;
+                        }
+                        break;
+
+                    case "Play":
+
+                        //get active apps
+                        cim.GetActiveApps(completeSent);
+
+                        //check if the current focused app is one of the active one(s)
+                        //if so, execute the function according to the argument and the focused window
+                        foreach (KeyValuePair<string, string> kv in Process_Handle.activeProcessDict1)
+                        {
+                            if (kv.Key.Equals(focused_App))
+                            {
+                                General_Play_in(focused_App);
+                                focuseFlag = false;
+                                break;
+                            }
+                            else
+                                focuseFlag = true;
+                        }
+                        //else create for selection of one of the applications present in a static image and 
+                        //change value of indiactor flag to run another method
+                        if (focuseFlag)
+                        {
+                            NotifyPropertyChanged("apps to handle");
+                            focuseFlag = false;
+                            Kinect_Audio_Manager.spchRec.PropertyChanged += playIn_audioMan_PropertyChanged;
+                        }
+                        break;
+
+                    case "Stop":
+
+                        //get active apps
+                        cim.GetActiveApps(completeSent);
+
+                        //check if the current focused app is one of the active one(s)
+                        //if so, execute the function according to the argument and the focused window
+                        foreach (KeyValuePair<string, string> kv in Process_Handle.activeProcessDict1)
+                        {
+                            if (kv.Key.Equals(focused_App))
+                            {
+                                General_Stop_out(focused_App);
+                                focuseFlag = false;
+                                break;
+                            }
+                            else
+                                focuseFlag = true;
+                        }
+                        //else create for selection of one of the applications present in a static image and 
+                        //change value of indiactor flag to run another method
+                        if (focuseFlag)
+                        {
+                            NotifyPropertyChanged("apps to handle");
+                            focuseFlag = false;
+                            Kinect_Audio_Manager.spchRec.PropertyChanged += stopOut_audioMan_PropertyChanged;
                         }
                         break;
 
