@@ -7,8 +7,8 @@ using System.Windows;
 namespace WpfAppTest
 {
     /// <summary>
-    /// Runs raw SQL strings on a connection the caller opened. Callers escape any values they put
-    /// into the text.
+    /// Runs SQL strings on a connection the caller opened. Callers escape any values they put into
+    /// the text, or pass them as parameters.
     /// </summary>
     static class DB_Handle
     {
@@ -67,13 +67,14 @@ namespace WpfAppTest
         }
 
         /*       insert description/app into tables        */
-        public static void Insert(string queryString, MySqlConnection conn)
+        public static void Insert(string queryString, MySqlConnection conn, params MySqlParameter[] parameters)
         {
             MySqlCommand cmd = null;                                                          //root variable
 
             try
             {
                 cmd = new MySqlCommand(queryString, conn);
+                cmd.Parameters.AddRange(parameters);
                 cmd.Prepare();
                 cmd.ExecuteNonQuery();
             }
@@ -123,16 +124,17 @@ namespace WpfAppTest
         /// Returns the first column of each row as text. Gives an empty list when there are no rows
         /// and null on a MySqlException.
         /// </summary>
-        public static List<string> SelectStrCmd(string queryString, MySqlConnection conn)
+        public static List<string> SelectStrCmd(string queryString, MySqlConnection conn, params MySqlParameter[] parameters)
         {
             MySqlCommand cmd = null;                                                          //root variable
 
             try
             {
                 cmd = new MySqlCommand(queryString, conn);
+                cmd.Parameters.AddRange(parameters);
                 cmd.Prepare();
 
-                MySqlDataAdapter da = new MySqlDataAdapter(queryString, conn);
+                MySqlDataAdapter da = new MySqlDataAdapter(cmd);
                 DataTable dt = new DataTable();
 
                 da.Fill(dt);
@@ -160,16 +162,17 @@ namespace WpfAppTest
         /// <summary>
         /// Same shape as SelectStrCmd, but for integer columns.
         /// </summary>
-        public static List<int> SelectIntCmd(string queryString, MySqlConnection conn)
+        public static List<int> SelectIntCmd(string queryString, MySqlConnection conn, params MySqlParameter[] parameters)
         {
             MySqlCommand cmd = null;                                                          //root variable
 
             try
             {
                 cmd = new MySqlCommand(queryString, conn);
+                cmd.Parameters.AddRange(parameters);
                 cmd.Prepare();
 
-                MySqlDataAdapter da = new MySqlDataAdapter(queryString, conn);
+                MySqlDataAdapter da = new MySqlDataAdapter(cmd);
                 DataTable dt = new DataTable();
 
                 da.Fill(dt);

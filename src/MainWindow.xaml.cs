@@ -216,6 +216,10 @@ namespace WpfAppTest
         //click for About (under Help menu)
         private void About_Click(object sender, RoutedEventArgs e)
         {
+            System.Windows.MessageBox.Show("Speech Control\n\nDrives Windows programs by Kinect speech and gestures: " +
+                "a stored sentence of spoken words and gestures runs the action it is mapped to on its application " +
+                "(open, close, next, previous, play, stop). Customize adds, deletes and updates the sentences.",
+                "About", MessageBoxButton.OK, MessageBoxImage.Information);
         }
 
         //declare method for notfiy propertychanged event
