@@ -298,11 +298,12 @@ namespace WpfAppTest.CustomizeSentence.AddSentence
 
                 else
                 {
-                    afterMapy.Add(ApplicationPage.applist2[0]);
                     check_is_ok = true;
                 }
             }
-            afterMapy.Add(ApplicationPage.applist2[0]);
+            // No stored sentence is the same, so it is bound to none of the selected applications.
+            if (afterMapy.Count + afterMapn.Count == 0)
+                afterMapy.AddRange(ApplicationPage.applist2);
             check_is_ok = true;
             return check_is_ok;
             

@@ -215,7 +215,7 @@ namespace WpfAppTest.CustomizeSentence.UpdateSentence
                     {
                         MessageBox.Show("Current sentence is already binded to all selected applications.");
 
-                        this.check_is_ok = false;
+                        return false;
                     }
                     else
                     {

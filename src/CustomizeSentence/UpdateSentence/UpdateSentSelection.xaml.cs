@@ -1,0 +1,63 @@
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+using MySql.Data.MySqlClient;
+using WpfAppTest.CustomizeSentence.AddSentence;
+using WpfAppTest.Pages;
+
+namespace WpfAppTest.CustomizeSentence.UpdateSentence
+{
+    /// <summary>
+    /// First page of Update Sentence: the applications, then the sentences mapped to the chosen
+    /// one, then that sentence's short command. UpdateSent reads the selection from the statics.
+    /// </summary>
+    public partial class UpdateSentSelection : Page
+    {
+        public static MySqlConnection con;
+        public static string appName;
+        public static string appSentence;
+        /// <summary>
+        /// The short commands of the chosen sentence.
+        /// </summary>
+        public static List<string> applist5;
+
+        public UpdateSentSelection()
+        {
+            InitializeComponent();
+            con = DB_Handle.OpenConnectinon(LoginPage.DB_pass);
+            listbox1.ItemsSource = DB_Handle.SelectStrCmd("SELECT app_display_name FROM mydb.applications;", con);
+        }
+
+        private void listbox1_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            appName = listbox1.SelectedItem.ToString();
+            // UpdateSent checks the new sentence against the applications of ApplicationPage.applist2.
+            ApplicationPage.applist2 = new List<string> { appName };
+            listbox3.ItemsSource = null;
+            listbox2.ItemsSource = DB_Handle.SelectStrCmd("SELECT m.descr_name FROM mydb.mapping m JOIN mydb.applications a" +
+                " ON a.app_id = m.app_id WHERE a.app_display_name = @app ORDER BY m.descr_id;", con, new MySqlParameter("@app", appName));
+        }
+
+        private void listbox2_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            // Refilling listbox2 raises this event with no selection.
+            if (listbox2.SelectedItem != null)
+            {
+                appSentence = listbox2.SelectedItem.ToString();
+                applist5 = DB_Handle.SelectStrCmd("SELECT descr_short_comment FROM mydb.mapping WHERE descr_name = @sentence;",
+                    con, new MySqlParameter("@sentence", appSentence));
+                listbox3.ItemsSource = applist5;
+            }
+        }
+
+        private void Next_Button_Click(object sender, RoutedEventArgs e)
+        {
+            if (listbox2.SelectedItem != null)
+                NavigationService.Navigate(new UpdateSent());
+            else
+            {
+                MessageBox.Show("Select a sentence first!!!");
+            }
+        }
+    }
+}
