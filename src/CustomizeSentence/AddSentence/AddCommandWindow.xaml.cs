@@ -81,8 +81,8 @@ namespace WpfAppTest.CustomizeSentence.AddSentence
                 {
                     userCommand = textBox1.Text;
 
-                    // Together with the leading space added below, "open" is stored as the item
-                    // text " open ".
+                    // "open" is stored as the item text "open ", as the gestures are, so that
+                    // words appended to a sentence stay one space apart.
                     AddToXMLGrammar(userCommand + " ");
 
                     this.Close();
@@ -119,7 +119,7 @@ namespace WpfAppTest.CustomizeSentence.AddSentence
             foreach (System.Xml.XPath.XPathNavigator nav in doc.CreateNavigator().Select(xpath, nsmgr))
             {
                 XmlWriter writer = nav.AppendChild();
-                writer.WriteElementString("item", " " + userActionWord);
+                writer.WriteElementString("item", userActionWord);
                 writer.Close();
                 // Only the first matching one-of gets the new item.
                 break;
