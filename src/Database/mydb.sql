@@ -22,7 +22,8 @@ CREATE TABLE descr_comments (
   descr_short_comment VARCHAR(45) NOT NULL PRIMARY KEY
 );
 
--- A sentence bound to an application, with its short command.
+-- A sentence bound to an application, with its short command. Its app_description row cannot be
+-- deleted while another application is still bound to it.
 CREATE TABLE mapping (
   descr_id INT NOT NULL,
   app_id INT NOT NULL,
