@@ -30,7 +30,11 @@ namespace WpfAppTest.Pages
 
             colorImage.Source = Kinect_Device.rgbMan.getimage_Source();
             angleLabel.Content = "Angle: " + angle.Get_current_angle;
+        }
 
+        // Listens only while shown, so that a page left in the frame's journal does not act too.
+        private void Page_Loaded(object sender, RoutedEventArgs e)
+        {
             con = DB_Handle.OpenConnectinon(LoginPage.DB_pass);
             gatherer = new Sentence_Gatherer(con);
 
