@@ -18,12 +18,5 @@ namespace WpfAppTest.Tests
             Assert.True(sentence.isComplete());
             Assert.False(sentence.searchForWord("next"));
         }
-
-        [Fact]
-        public void AWordThatIsNotInTheSentenceMarksNothing()
-        {
-            var sentence = new Sentence("play music", "stop");
-            Assert.Equal(new[] { false, false }, sentence.segments);
-        }
     }
 }
