@@ -128,151 +128,30 @@ namespace WpfAppTest.Action_Sent_Accumulator
                 //switch on the short command string
                 switch (listScom[0])
                 {
+                    //get the active apps, all of them for Close, else those the sentence is mapped to
                     case "Close":
-
-                        //get active apps
                         cim.GetActiveApps();
-
-                        //check if the current focused app is one of the active one(s)
-                        //if so, close it
-                        foreach (KeyValuePair<string, string> kv in Process_Handle.activeProcessDict1)
-                        {
-                            // With an empty activeProcessDict1 the loop body never runs and
-                            // focuseFlag stays false, so nothing is closed and no selection is
-                            // offered.
-                            if (kv.Key.Equals(focused_App))
-                            {
-                                General_Close_App(focused_App);
-                                focuseFlag = false;
-                                break;
-                            }
-                            else
-                                focuseFlag = true;
-                        }
-
-                        //else create for selection of one of the applications present in a static image and 
-                        //change value of indiactor flag to close the retrived application
-                        if (focuseFlag)
-                        {
-                            // The notification is raised before the handler is attached, so a
-                            // recognition raised synchronously by a listener would not reach the
-                            // handler.
-                            NotifyPropertyChanged("apps to handle");
-                            focuseFlag = false;
-                            Kinect_Audio_Manager.spchRec.PropertyChanged += close_audioMan_PropertyChanged;
-                        }
+                        ActOnFocusedApp(General_Close_App, close_audioMan_PropertyChanged);
                         break;
 
                     case "Next":
-
-                        //get active apps
                         cim.GetActiveApps(completeSent);
-
-                        //check if the current focused app is one of the active one(s)
-                        //if so, execute the function according to the argument and the focused window
-                        foreach (KeyValuePair<string, string> kv in Process_Handle.activeProcessDict1)
-                        {
-                            if (kv.Key.Equals(focused_App))
-                            {
-                                General_Next_right(focused_App);
-                                focuseFlag = false;
-                                break;
-                            }
-                            else
-                                focuseFlag = true;
-                        }
-                        //else create for selection of one of the applications present in a static image and 
-                        //change value of indiactor flag to run another method
-                        if (focuseFlag)
-                        {
-                            NotifyPropertyChanged("apps to handle");
-                            focuseFlag = false;
-                            Kinect_Audio_Manager.spchRec.PropertyChanged += nextRight_audioMan_PropertyChanged;
-                        }
+                        ActOnFocusedApp(General_Next_right, nextRight_audioMan_PropertyChanged);
                         break;
 
                     case "Previous":
-
-                        //get active apps
                         cim.GetActiveApps(completeSent);
-
-                        //check if the current focused app is one of the active one(s)
-                        //if so, execute the function according to the argument and the focused window
-                        foreach (KeyValuePair<string, string> kv in Process_Handle.activeProcessDict1)
-                        {
-                            if (kv.Key.Equals(focused_App))
-                            {
-                                General_Next_left(focused_App);
-                                focuseFlag = false;
-                                break;
-                            }
-                            else
-                                focuseFlag = true;
-                        }
-                        //else create for selection of one of the applications present in a static image and 
-                        //change value of indiactor flag to run another method
-                        if (focuseFlag)
-                        {
-                            NotifyPropertyChanged("apps to handle");
-                            focuseFlag = false;
-                            Kinect_Audio_Manager.spchRec.PropertyChanged += nextLeft_audioMan_PropertyChanged;
-                        }
+                        ActOnFocusedApp(General_Next_left, nextLeft_audioMan_PropertyChanged);
                         break;
 
                     case "Play":
-
-                        //get active apps
                         cim.GetActiveApps(completeSent);
-
-                        //check if the current focused app is one of the active one(s)
-                        //if so, execute the function according to the argument and the focused window
-                        foreach (KeyValuePair<string, string> kv in Process_Handle.activeProcessDict1)
-                        {
-                            if (kv.Key.Equals(focused_App))
-                            {
-                                General_Play_in(focused_App);
-                                focuseFlag = false;
-                                break;
-                            }
-                            else
-                                focuseFlag = true;
-                        }
-                        //else create for selection of one of the applications present in a static image and 
-                        //change value of indiactor flag to run another method
-                        if (focuseFlag)
-                        {
-                            NotifyPropertyChanged("apps to handle");
-                            focuseFlag = false;
-                            Kinect_Audio_Manager.spchRec.PropertyChanged += playIn_audioMan_PropertyChanged;
-                        }
+                        ActOnFocusedApp(General_Play_in, playIn_audioMan_PropertyChanged);
                         break;
 
                     case "Stop":
-
-                        //get active apps
                         cim.GetActiveApps(completeSent);
-
-                        //check if the current focused app is one of the active one(s)
-                        //if so, execute the function according to the argument and the focused window
-                        foreach (KeyValuePair<string, string> kv in Process_Handle.activeProcessDict1)
-                        {
-                            if (kv.Key.Equals(focused_App))
-                            {
-                                General_Stop_out(focused_App);
-                                focuseFlag = false;
-                                break;
-                            }
-                            else
-                                focuseFlag = true;
-                        }
-                        //else create for selection of one of the applications present in a static image and 
-                        //change value of indiactor flag to run another method
-                        if (focuseFlag)
-                        {
-                            NotifyPropertyChanged("apps to handle");
-                            focuseFlag = false;
-                            Kinect_Audio_Manager.spchRec.PropertyChanged += stopOut_audioMan_PropertyChanged;
-                        }
+                        ActOnFocusedApp(General_Stop_out, stopOut_audioMan_PropertyChanged);
                         break;
 
                     //for the applications, standard process name and handle gathered from the command completeSent is executed
@@ -287,6 +166,37 @@ namespace WpfAppTest.Action_Sent_Accumulator
                         General_Open_App("mspaint");
                         break;
                 }
+            }
+        }
+
+        //method to act on the focused app when it is one of the active ones gathered; else the active
+        //ones are offered for selection, and handler acts on the chosen one
+        void ActOnFocusedApp(Func<string, int> method, PropertyChangedEventHandler handler)
+        {
+            //check if the current focused app is one of the active one(s)
+            //if so, execute the function according to the argument and the focused window
+            foreach (KeyValuePair<string, string> kv in Process_Handle.activeProcessDict1)
+            {
+                // With an empty activeProcessDict1 the loop body never runs and focuseFlag stays
+                // false, so nothing is acted on and no selection is offered.
+                if (kv.Key.Equals(focused_App))
+                {
+                    method(focused_App);
+                    focuseFlag = false;
+                    break;
+                }
+                else
+                    focuseFlag = true;
+            }
+            //else create for selection of one of the applications present in a static image and 
+            //change value of indiactor flag to run another method
+            if (focuseFlag)
+            {
+                // The notification is raised before the handler is attached, so a recognition
+                // raised synchronously by a listener would not reach the handler.
+                NotifyPropertyChanged("apps to handle");
+                focuseFlag = false;
+                Kinect_Audio_Manager.spchRec.PropertyChanged += handler;
             }
         }
 
