@@ -12,8 +12,7 @@ if ! command -v mono >/dev/null || [ ! -x /usr/sbin/mariadbd ]; then
 fi
 
 service mariadb start
-mariadb -u root -p"$DB_ROOT_PASSWORD" -e 'SELECT 1' >/dev/null 2>&1 ||
-  mariadb -u root -e "ALTER USER root@localhost IDENTIFIED VIA mysql_native_password USING PASSWORD('$DB_ROOT_PASSWORD') OR unix_socket;"
+mariadb -u root -e "ALTER USER root@localhost IDENTIFIED VIA mysql_native_password USING PASSWORD('$DB_ROOT_PASSWORD') OR unix_socket;"
 mariadb -u root < src/Database/mydb.sql
 
 dotnet build src/WpfAppTest.csproj
