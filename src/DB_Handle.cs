@@ -52,8 +52,8 @@ namespace WpfAppTest
             MySqlCommand cmd = null;                                                          //root variable
 
             // Alter shows errors in a message box. Insert, Update and Delete write them to the
-            // console and wait on Console.Read. None of them lets a MySqlException reach the
-            // caller.
+            // console and wait on Console.Read; Insert also tells the caller by returning false.
+            // None of them lets a MySqlException reach the caller.
             try
             {
                 cmd = new MySqlCommand(queryString, conn);
@@ -67,7 +67,7 @@ namespace WpfAppTest
         }
 
         /*       insert description/app into tables        */
-        public static void Insert(string queryString, MySqlConnection conn, params MySqlParameter[] parameters)
+        public static bool Insert(string queryString, MySqlConnection conn, params MySqlParameter[] parameters)
         {
             MySqlCommand cmd = null;                                                          //root variable
 
@@ -77,11 +77,13 @@ namespace WpfAppTest
                 cmd.Parameters.AddRange(parameters);
                 cmd.Prepare();
                 cmd.ExecuteNonQuery();
+                return true;
             }
             catch (MySqlException ex)
             {
                 Console.WriteLine(ex.Message);
                 Console.Read();
+                return false;
             }
         }
 
@@ -182,9 +184,8 @@ namespace WpfAppTest
                 List<int> list = new List<int>();
                 foreach (DataRow dr in dt.Rows)
                 {
-                    // The cast needs the column to come back as a 32-bit int. Other types throw
-                    // InvalidCastException, which is not caught here.
-                    list.Add((int)dr[0]);
+                    // Converts any integer column, e.g. the 64-bit result of COUNT(*).
+                    list.Add(Convert.ToInt32(dr[0]));
                 }
 
                 int i;

@@ -1,6 +1,6 @@
 -- Database mydb of Speech Control, with sample rows. Load it with:
 --   mysql -u root -p < Database/mydb.sql
--- Ids and numbers are signed INT, as DB_Handle.SelectIntCmd casts them with (int).
+-- Ids and numbers are signed INT, which DB_Handle.SelectIntCmd reads as int.
 DROP DATABASE IF EXISTS mydb;
 CREATE DATABASE mydb;
 USE mydb;

@@ -13,6 +13,7 @@ namespace WpfAppTest.Tests
             {
                 Assert.Equal(new[] { 1, 7, 8 }, DB_Handle.SelectIntCmd(
                     "SELECT descr_id FROM mydb.app_description WHERE descr_name LIKE 'open %' ORDER BY descr_id;", con));
+                Assert.Equal(new[] { 3 }, DB_Handle.SelectIntCmd("SELECT COUNT(*) FROM mydb.app_description WHERE descr_name LIKE 'open %';", con));
                 Assert.Equal(new[] { "Google Chrome", "Paint" }, DB_Handle.SelectStrCmd(
                     "SELECT app_display_name FROM mydb.applications a JOIN mydb.permission_mapping pm ON pm.app_id = a.app_id" +
                     " WHERE pm.perm_id = @perm ORDER BY a.app_id;", con, new MySqlParameter("@perm", 2)));
@@ -22,12 +23,14 @@ namespace WpfAppTest.Tests
         }
 
         [Fact]
-        public void AFailingSelectGivesNull()
+        public void AFailingStatementGivesNullOrFalse()
         {
             using (var con = Db.Open())
             {
                 Assert.Null(DB_Handle.SelectStrCmd("SELECT snt_name FROM mydb.no_such_table;", con));
                 Assert.Null(DB_Handle.SelectIntCmd("SELECT descr_id FROM mydb.app_description WHERE;", con));
+                Assert.False(DB_Handle.Insert("INSERT INTO mydb.mapping (descr_id, app_id, descr_short_comment, descr_name)" +
+                    " VALUES (1, 1, 'Open', 'open application');", con));
             }
         }
 
@@ -36,8 +39,8 @@ namespace WpfAppTest.Tests
         {
             using (var con = Db.Open())
             {
-                DB_Handle.Insert("INSERT INTO mydb.app_description (descr_name) VALUES (@name);",
-                    con, new MySqlParameter("@name", "stop window"));
+                Assert.True(DB_Handle.Insert("INSERT INTO mydb.app_description (descr_name) VALUES (@name);",
+                    con, new MySqlParameter("@name", "stop window")));
                 var id = DB_Handle.SelectIntCmd("SELECT descr_id FROM mydb.app_description WHERE descr_name = 'stop window';", con);
                 try
                 {

@@ -28,26 +28,29 @@ namespace WpfAppTest.CustomizeSentence.AddSentence
 
         /// <summary>
         /// Adds the sentence to app_description unless it is there already, and one mapping row for
-        /// each application of afterMapy.
+        /// each application of afterMapy. Returns false as soon as an insert fails.
         /// </summary>
-        private void AddSentToDB()
+        private bool AddSentToDB()
         {
             List<int> sentenceID = SentenceID();
             if (sentenceID.Count == 0)
             {
-                DB_Handle.Insert("INSERT INTO mydb.app_description (descr_name) VALUES (@name);",
-                    ApplicationPage.con, new MySqlParameter("@name", PageTypeSentennce.complSent));
+                if (!DB_Handle.Insert("INSERT INTO mydb.app_description (descr_name) VALUES (@name);",
+                    ApplicationPage.con, new MySqlParameter("@name", PageTypeSentennce.complSent)))
+                    return false;
                 sentenceID = SentenceID();
             }
 
             foreach (string app in PageTypeSentennce.afterMapy)
             {
-                DB_Handle.Insert("INSERT INTO mydb.mapping (descr_id, app_id, descr_short_comment, descr_name)" +
+                if (!DB_Handle.Insert("INSERT INTO mydb.mapping (descr_id, app_id, descr_short_comment, descr_name)" +
                     " SELECT @id, app_id, @action, @name FROM mydb.applications WHERE app_display_name = @app;",
                     ApplicationPage.con, new MySqlParameter("@id", sentenceID[0]),
                     new MySqlParameter("@action", SelectActionPage.actionName),
-                    new MySqlParameter("@name", PageTypeSentennce.complSent), new MySqlParameter("@app", app));
+                    new MySqlParameter("@name", PageTypeSentennce.complSent), new MySqlParameter("@app", app)))
+                    return false;
             }
+            return true;
         }
 
         private void Back_Button_Click(object sender, RoutedEventArgs e)
@@ -57,7 +60,11 @@ namespace WpfAppTest.CustomizeSentence.AddSentence
 
         private void Finish_Button_Click(object sender, RoutedEventArgs e)
         {
-            AddSentToDB();
+            if (!AddSentToDB())
+            {
+                MessageBox.Show("The sentence could not be stored.", "User Alert", MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                return;
+            }
             DB_Handle.CloseConnection(ApplicationPage.con);
             NavigationService.Navigate(new MainPage());
         }
