@@ -84,20 +84,25 @@ namespace WpfAppTest.Action_Sent_Accumulator
 
             //instantiate list objs
             listScom = new List<string>();
-            // An unknown sentence leaves listdescrId empty, and indexing [0] then throws
-            // ArgumentOutOfRangeException.
+            // An unknown sentence leaves listdescrId, and so listScom, empty.
             listdescrId = new List<int>();
 
-            //query the Db and get the descr id and short comment
-            listdescrId.AddRange(DB_Handle.SelectIntCmd("SELECT descr_id FROM mydb.app_description WHERE" +
-                            " descr_name =" + "'" + MySqlHelper.EscapeString(completeSent ?? "") + "';", con));
+            try
+            {
+                //query the Db and get the descr id and short comment
+                listdescrId.AddRange(DB_Handle.SelectIntCmd("SELECT descr_id FROM mydb.app_description WHERE" +
+                                " descr_name =" + "'" + MySqlHelper.EscapeString(completeSent ?? "") + "';", con));
 
-            // Only the first matching descr_id is used; any further rows are ignored.
-            listScom.AddRange(DB_Handle.SelectStrCmd("SELECT descr_short_comment FROM mydb.mapping WHERE" +
-                            " descr_id = " + listdescrId[0] + ";", con));
-
-            //close connection with DB
-            DB_Handle.CloseConnection(con);
+                // Only the first matching descr_id is used; any further rows are ignored.
+                if (listdescrId.Count > 0)
+                    listScom.AddRange(DB_Handle.SelectStrCmd("SELECT descr_short_comment FROM mydb.mapping WHERE" +
+                                " descr_id = " + listdescrId[0] + ";", con));
+            }
+            finally
+            {
+                //close connection with DB
+                DB_Handle.CloseConnection(con);
+            }
         }
 
         //method to control action of the sentence based on short command
@@ -108,6 +113,9 @@ namespace WpfAppTest.Action_Sent_Accumulator
 
             //method call to get short comand
             GetShortCommand(completeSent);
+            // A sentence with no description or no mapping row has no action.
+            if (listScom.Count == 0)
+                return;
 
             //if "open" this is not fixed to a single application, rather it is dynamic based on the handling of 
             //static images taken on each call to Kinect
@@ -203,13 +211,13 @@ namespace WpfAppTest.Action_Sent_Accumulator
         #region Open Handler
         public void open_audioMan_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            //open connection with Db
-            con = DB_Handle.OpenConnectinon(LoginPage.DB_pass);
-
             appToOpen = new List<string>();
 
             if (e.PropertyName == "recostring")
             {
+                //open connection with Db
+                con = DB_Handle.OpenConnectinon(LoginPage.DB_pass);
+
                 // The numbers one to ten select entries of LoginPage.qq3 by zero-based index, e.g.
                 // "three" selects qq3[2].
                 for (int i = 1; i < 11; i++)
@@ -334,7 +342,8 @@ namespace WpfAppTest.Action_Sent_Accumulator
                 ProcessStartInfo startInfo = new ProcessStartInfo(app);
                 var started = Process.Start(startInfo);
 
-                handle = started.MainWindowHandle;
+                // Null when the start was handed to a running instance.
+                handle = started?.MainWindowHandle ?? IntPtr.Zero;
                 SetForegroundWindow(handle);
             }
             catch
