@@ -22,9 +22,9 @@ namespace WpfAppTest
                 Kinect_Device.ksensor.ElevationAngle = deg;
 
             }
-            catch (System.ArgumentOutOfRangeException)
+            catch (Exception ex) when (ex is ArgumentOutOfRangeException || ex is FormatException || ex is OverflowException)
             {
-                // Only ArgumentOutOfRangeException is handled here.
+                // An angle out of range, or text that is not a whole number.
                 MessageBox.Show("-27 <= Angle <= 27");
             }
         }
