@@ -175,8 +175,8 @@ namespace WpfAppTest.CustomizeSentence.AddSentence
        
 
         /// <summary>
-        /// Finds stored descriptions that contain every word of the sentence. For exact-length
-        /// matches it splits the selected applications into already bound (afterMapn) and not yet
+        /// Finds stored descriptions that contain every word of the sentence. For the first exact
+        /// match it splits the selected applications into already bound (afterMapn) and not yet
         /// bound (afterMapy). Returns false only when every selected application is already bound.
         /// </summary>
         private bool Check_Sentence_from_DB()
@@ -221,10 +221,9 @@ namespace WpfAppTest.CustomizeSentence.AddSentence
 
             for (int i = 0; i < checklist.Count; i++)
             {
-                // A candidate that contains every word and has the sentence's length counts as the
-                // same sentence. For example, "open up" and "up open" are both 7 characters and
-                // both pass.
-                if (checklist[i].Length == complSent.Length)
+                // Only a candidate equal to the sentence, ignoring case as the query does, is the
+                // same sentence. For example, "up open" does not match "open up".
+                if (checklist[i].Equals(complSent, StringComparison.OrdinalIgnoreCase))
                 {
                     checkDescrid = DB_Handle.SelectIntCmd("SELECT descr_id FROM mydb.app_description WHERE descr_name ='" + MySqlHelper.EscapeString(checklist[i]) + "';", ApplicationPage.con);
                     
@@ -294,6 +293,8 @@ namespace WpfAppTest.CustomizeSentence.AddSentence
                         MessageBox.Show(setlist, "User Info", MessageBoxButton.OK, MessageBoxImage.Information);
                         
                     }
+                    // Only the first exact match is checked.
+                    break;
                 }
 
                 else

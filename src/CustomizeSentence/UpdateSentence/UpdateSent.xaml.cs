@@ -175,9 +175,9 @@ namespace WpfAppTest.CustomizeSentence.UpdateSentence
             checklist.TrimExcess();
             for (int i = 0; i < checklist.Count; i++)
             {
-                // LIKE also matches longer sentences. Equal length to the trimmed text is taken as
-                // an exact match: "open mail now" (13) is skipped for "open mail" (9).
-                if (checklist[i].Length == complSent.Length)
+                // LIKE also matches longer sentences and other word orders. Only text equal to the
+                // trimmed text, ignoring case as the query does, is an exact match.
+                if (checklist[i].Equals(complSent, StringComparison.OrdinalIgnoreCase))
                 {
                     checkDescrid = DB_Handle.SelectIntCmd("SELECT descr_id FROM mydb.app_description WHERE descr_name ='" + MySqlHelper.EscapeString(checklist[i]) + "';", UpdateSentSelection.con);
                     checkDescrid.TrimExcess();
@@ -236,17 +236,20 @@ namespace WpfAppTest.CustomizeSentence.UpdateSentence
                         {
                             String app_message = "Current sentence is already binded to : " + afterMapn[0];
                             MessageBox.Show(app_message, "User Info", MessageBoxButton.OK, MessageBoxImage.Asterisk);
-                            this.check_is_ok = false;
+                            return false;
                         }
                     }
+                    // Only the first exact match is checked.
+                    break;
                 }
                 else
                 {
-                    afterMapy.Add(AddSentence.ApplicationPage.applist2[0]);
                     this.check_is_ok = true;
                 }
             }
-            afterMapy.Add(AddSentence.ApplicationPage.applist2[0]);
+            // No stored sentence is the same, so it is bound to none of the selected applications.
+            if (afterMapy.Count + afterMapn.Count == 0)
+                afterMapy.AddRange(AddSentence.ApplicationPage.applist2);
             this.check_is_ok = true;
             return this.check_is_ok; ;
         }
