@@ -44,8 +44,10 @@ namespace WpfAppTest.Kinect_Speech
             var audioStream = audioSource.Start();
 
             // CreateSpeechRecognizer returns null when no Kinect recognizer exists or engine
-            // creation fails. The calls below then throw NullReferenceException.
+            // creation fails.
             speechRecognizer = CreateSpeechRecognizer();
+            if (speechRecognizer == null)
+                throw new InvalidOperationException("No Kinect speech recognizer for en-US could be started.");
 
 
             // 16 kHz, 16-bit, mono PCM. 32000 bytes per second = 16000 × 2, and each 2-byte block
@@ -80,8 +82,9 @@ namespace WpfAppTest.Kinect_Speech
             {
                 sre = new SpeechRecognitionEngine(ri.Id);
             }
-            catch
+            catch (Exception ex)
             {
+                Console.WriteLine(ex.Message);
                 return null;
             }
 
