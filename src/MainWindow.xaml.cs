@@ -83,8 +83,13 @@ namespace WpfAppTest
             //check for state of available commands window before closing as this window is an 
             //independent window
             if (win1 != null && ((win1.WindowState == System.Windows.WindowState.Normal)
-                || (win1.WindowState == System.Windows.WindowState.Minimized)))
+                || (win1.WindowState == System.Windows.WindowState.Minimized)
+                || (win1.WindowState == System.Windows.WindowState.Maximized)))
                 win1.Close();
+
+            //take the tray icon down
+            if (MyNotifyIcon != null)
+                MyNotifyIcon.Dispose();
 
             //stop kinect device
             dev.Stop();
@@ -206,8 +211,10 @@ namespace WpfAppTest
             //check if logged In
             if (LoginPage.qq != null)
             {
-                // Each click opens a further window. win1 keeps only the latest one, and only that
-                // one is closed with the main window.
+                // Each click opens a new window in place of the one before, which win1 held, so
+                // the open one is closed with the main window.
+                if (win1 != null)
+                    win1.Close();
                 win1 = new AvCommands();
                 win1.Show();
             }

@@ -77,7 +77,7 @@ namespace WpfAppTest.CustomizeSentence.AddSentence
             {
                 // This literal must match the placeholder Text in the XAML, or the untouched
                 // placeholder is accepted as a command.
-                if ((comboBox1.SelectedItem != null) && (textBox1.Text != "Add your own command here"))
+                if ((comboBox1.SelectedItem != null) && (textBox1.Text != "Add your own command here") && (textBox1.Text.Trim() != ""))
                 {
                     userCommand = textBox1.Text;
 

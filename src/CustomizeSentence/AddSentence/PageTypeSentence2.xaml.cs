@@ -100,8 +100,8 @@ namespace WpfAppTest.CustomizeSentence.AddSentence
             // Trimming drops the trailing space that AddButton_Click leaves after the last word.
             complSent = textBox1.Text.Trim();
             
-            // EscapeString handles quotes. A % or _ in the sentence still acts as a LIKE wildcard.
-            checklist = DB_Handle.SelectStrCmd("SELECT snt_name FROM mydb.sentences WHERE snt_name like'" + MySqlHelper.EscapeString(complSent) + "'", ApplicationPage.con);
+            // EscapeString handles quotes; % and _ are escaped so that LIKE takes them literally.
+            checklist = DB_Handle.SelectStrCmd("SELECT snt_name FROM mydb.sentences WHERE snt_name like'" + MySqlHelper.EscapeString(complSent).Replace("%", "\\%").Replace("_", "\\_") + "'", ApplicationPage.con);
 
             if (checklist.Count > 0)
             {

@@ -19,7 +19,8 @@ namespace WpfAppTest.CustomizeSentence.DeleteSentence
     public partial class DeletePage : Page
     {
         /// <summary>
-        /// Reassigned with a fresh connection by every DeletePage constructor.
+        /// Reassigned with a fresh connection by every DeletePage constructor, which closes the
+        /// previous one.
         /// </summary>
         public static MySqlConnection con;
         private List<string> applist1;
@@ -42,6 +43,7 @@ namespace WpfAppTest.CustomizeSentence.DeleteSentence
         public DeletePage()
         {
             InitializeComponent();
+            DB_Handle.CloseConnection(con);
             con = DB_Handle.OpenConnectinon(LoginPage.DB_pass);
 
             GetDBApps();

@@ -65,10 +65,16 @@ namespace WpfAppTest.CustomizeSentence.DeleteSentence
 
         private void Finish_Button_Click(object sender, RoutedEventArgs e)
         {
-            // An exception here skips closing the connection and the navigation, and leaves the
-            // page open.
-            DeleteSentFromDB();
-            DB_Handle.CloseConnection(DeletePage.con);
+            // An exception here skips the navigation and leaves the page open; the connection is
+            // closed either way.
+            try
+            {
+                DeleteSentFromDB();
+            }
+            finally
+            {
+                DB_Handle.CloseConnection(DeletePage.con);
+            }
             NavigationService.Navigate(new MainPage());
         }
     }
