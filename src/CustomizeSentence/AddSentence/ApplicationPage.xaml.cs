@@ -15,7 +15,7 @@ namespace WpfAppTest.CustomizeSentence.AddSentence
     {
         /// <summary>
         /// Shared with the later wizard pages, which query through ApplicationPage.con. Each new
-        /// ApplicationPage opens a fresh connection and replaces it.
+        /// ApplicationPage closes it and opens a fresh one.
         /// </summary>
         public static MySqlConnection con;
         /// <summary>
@@ -28,6 +28,7 @@ namespace WpfAppTest.CustomizeSentence.AddSentence
         public ApplicationPage()
         {
             InitializeComponent();
+            DB_Handle.CloseConnection(con);
             con = DB_Handle.OpenConnectinon(Pages.LoginPage.DB_pass);
             progressBar1.Value = 10;
             DB_Aps_to_listbox();

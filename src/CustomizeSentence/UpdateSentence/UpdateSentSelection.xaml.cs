@@ -24,6 +24,7 @@ namespace WpfAppTest.CustomizeSentence.UpdateSentence
         public UpdateSentSelection()
         {
             InitializeComponent();
+            DB_Handle.CloseConnection(con);
             con = DB_Handle.OpenConnectinon(LoginPage.DB_pass);
             listbox1.ItemsSource = DB_Handle.SelectStrCmd("SELECT app_display_name FROM mydb.applications;", con);
         }
