@@ -69,7 +69,7 @@ namespace WpfAppTest
                 //start kinect device and navigate to LoginPage
                 dev.Start();
                 // The login page is shown only when a sensor was found. Without one the frame
-                // stays empty and the menu handlers find LoginPage.qq unset.
+                // stays empty and the menu handlers find LoginPage.loggedInPage unset.
                 _mainFrame.Navigate(new LoginPage());
             }
             else
@@ -141,7 +141,7 @@ namespace WpfAppTest
         private void HomeButton_Click(object sender, RoutedEventArgs e)
         {
             //check if logged In
-            if (LoginPage.qq != null)
+            if (LoginPage.loggedInPage != null)
                 _mainFrame.Navigate(new MainPage());
         }
 
@@ -149,7 +149,7 @@ namespace WpfAppTest
         private void Add_Sentence_Click(object sender, RoutedEventArgs e)
         {
             //check if logged In
-            if (LoginPage.qq != null)
+            if (LoginPage.loggedInPage != null)
                 _mainFrame.Navigate(new CustomizeSentence.AddSentence.ApplicationPage());
         }
 
@@ -157,7 +157,7 @@ namespace WpfAppTest
         private void Delete_sent_Click(object sender, RoutedEventArgs e)
         {
             //check if logged In
-            if (LoginPage.qq != null)
+            if (LoginPage.loggedInPage != null)
                 _mainFrame.Navigate(new CustomizeSentence.DeleteSentence.DeletePage());
         }
 
@@ -165,7 +165,7 @@ namespace WpfAppTest
         private void Update_sent_Click(object sender, RoutedEventArgs e)
         {
             //check if logged In
-            if (LoginPage.qq != null)
+            if (LoginPage.loggedInPage != null)
                 _mainFrame.Navigate(new CustomizeSentence.UpdateSentence.UpdateSentSelection());
         }
 
@@ -173,7 +173,7 @@ namespace WpfAppTest
         private void UserObjInfo(object sender, RoutedEventArgs e)
         {
             //check if logged In
-            if (LoginPage.qq != null)
+            if (LoginPage.loggedInPage != null)
             {
             //change value of loginCheck to 1 for displaying the name of the logged in user
             //otherwise it shows object name
@@ -187,17 +187,17 @@ namespace WpfAppTest
         private void SignAssDiffUser_Click(object sender, RoutedEventArgs e)
         {
             //check if logged In
-            if (LoginPage.qq != null)
+            if (LoginPage.loggedInPage != null)
             {
                 //show message box asking confirmation
                 if (System.Windows.MessageBox.Show("Are you sure you to Login as different user?!", "Confirmation",
                 MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                 {
-                    // The new LoginPage is constructed while qq is still set. qq is cleared only
-                    // after Navigate returns.
+                    // The new LoginPage is constructed while loggedInPage is still set; it is
+                    // cleared only after Navigate returns.
                     _mainFrame.Navigate(new LoginPage());
             //change original instance of LoginPage to null
-                    LoginPage.qq = null;
+                    LoginPage.loggedInPage = null;
                 }
                 else
                 {
@@ -209,7 +209,7 @@ namespace WpfAppTest
         private void Available_Click(object sender, RoutedEventArgs e)
         {
             //check if logged In
-            if (LoginPage.qq != null)
+            if (LoginPage.loggedInPage != null)
             {
                 // Each click opens a new window in place of the one before, which win1 held, so
                 // the open one is closed with the main window.

@@ -218,15 +218,15 @@ namespace WpfAppTest.Action_Sent_Accumulator
                 //open connection with Db
                 con = DB_Handle.OpenConnectinon(LoginPage.DB_pass);
 
-                // The numbers one to ten select entries of LoginPage.qq3 by zero-based index, e.g.
-                // "three" selects qq3[2].
+                // The numbers one to ten select entries of LoginPage.userApps by zero-based index,
+                // e.g. "three" selects userApps[2].
                 for (int i = 1; i < 11; i++)
                 {
                     if (Speech_Recognition.recostring == Number_to_word.NumberToWords(i))
                     {
                         //query Db to get the comlete name of application
                         appToOpen.AddRange(DB_Handle.SelectStrCmd(@"SELECT app_name from mydb.applications" +
-                 " where app_display_name = '" + MySqlHelper.EscapeString("" + LoginPage.qq3[i - 1]) + "';", con));
+                 " where app_display_name = '" + MySqlHelper.EscapeString("" + LoginPage.userApps[i - 1]) + "';", con));
 
                         //open the corresponding application
                         General_Open_App(appToOpen[0]);

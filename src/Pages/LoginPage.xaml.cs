@@ -12,17 +12,17 @@ namespace WpfAppTest.Pages
     public partial class LoginPage : Page
     {
         /// <summary>
-        /// The page of the last successful login; MainWindow takes qq != null as logged in.
+        /// The page of the last successful login; MainWindow takes loggedInPage != null as logged in.
         /// </summary>
-        public static LoginPage qq;
+        public static LoginPage loggedInPage;
         /// <summary>
         /// The user's user_type.
         /// </summary>
-        public static string qq1;
+        public static string userType;
         /// <summary>
         /// Display names of the applications that the user type may use, spoken as one, two, ...
         /// </summary>
-        public static List<string> qq3;
+        public static List<string> userApps;
         public static string DB_pass;
         public static string userName;
 
@@ -34,7 +34,7 @@ namespace WpfAppTest.Pages
             {
                 loginForm.Visibility = Visibility.Collapsed;
                 userInfo.Visibility = Visibility.Visible;
-                userInfo.Content = "User: " + userName + "\nUser type: " + qq1;
+                userInfo.Content = "User: " + userName + "\nUser type: " + userType;
                 MainWindow.loginCheck = 0;
             }
         }
@@ -46,25 +46,25 @@ namespace WpfAppTest.Pages
             if (con == null)
                 return;
 
-            List<string> userType = DB_Handle.SelectStrCmd("SELECT user_type FROM mydb.users WHERE user_name = @name;",
+            List<string> userTypes = DB_Handle.SelectStrCmd("SELECT user_type FROM mydb.users WHERE user_name = @name;",
                 con, new MySqlParameter("@name", userNameBox.Text));
-            if (userType.Count == 0)
+            if (userTypes.Count == 0)
             {
                 DB_Handle.CloseConnection(con);
                 MessageBox.Show("Unknown user", "User Alert", MessageBoxButton.OK, MessageBoxImage.Exclamation);
                 return;
             }
 
-            qq3 = DB_Handle.SelectStrCmd("SELECT a.app_display_name FROM mydb.permissions p" +
+            userApps = DB_Handle.SelectStrCmd("SELECT a.app_display_name FROM mydb.permissions p" +
                 " JOIN mydb.permission_mapping pm ON pm.perm_id = p.permission" +
                 " JOIN mydb.applications a ON a.app_id = pm.app_id WHERE p.user_type = @type ORDER BY a.app_id;",
-                con, new MySqlParameter("@type", userType[0]));
+                con, new MySqlParameter("@type", userTypes[0]));
             DB_Handle.CloseConnection(con);
 
             DB_pass = passwordBox.Password;
-            qq1 = userType[0];
+            userType = userTypes[0];
             userName = userNameBox.Text;
-            qq = this;
+            loggedInPage = this;
             NavigationService.Navigate(new MainPage());
         }
     }

@@ -75,7 +75,7 @@ namespace WpfAppTest.Pages
                 switch (e.PropertyName)
                 {
                     case "apps to open":
-                        choiceList.ItemsSource = LoginPage.qq3.Select((app, i) => (i + 1) + ". " + app).ToList();
+                        choiceList.ItemsSource = LoginPage.userApps.Select((app, i) => (i + 1) + ". " + app).ToList();
                         break;
                     case "apps to handle":
                         choiceList.ItemsSource = Process_Handle.activeProcessDict.Select(kv => kv.Key + ". " + kv.Value).ToList();

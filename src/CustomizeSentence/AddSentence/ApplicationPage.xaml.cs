@@ -47,7 +47,7 @@ namespace WpfAppTest.CustomizeSentence.AddSentence
             permList = new List<int>();
             permList1 = new List<int>();
 
-            permList = DB_Handle.SelectIntCmd("SELECT permission FROM mydb.permissions WHERE user_type ='" + MySqlHelper.EscapeString(Pages.LoginPage.qq1) + "';", con);
+            permList = DB_Handle.SelectIntCmd("SELECT permission FROM mydb.permissions WHERE user_type ='" + MySqlHelper.EscapeString(Pages.LoginPage.userType) + "';", con);
             permList.TrimExcess();
             // Only the first permission row for the user type is used.
             permList1 = DB_Handle.SelectIntCmd("SELECT app_id FROM mydb.permission_mapping WHERE perm_id = " + permList[0] + ";", con);
