@@ -58,7 +58,7 @@ namespace WpfAppTest.Action_Sent_Accumulator
         /// <summary>
         /// Static; HandlerAction writes it for every entry it visits, not only the matching one.
         /// </summary>
-        public static string qw2;
+        public static string processName;
 
         string focused_App;
 
@@ -471,13 +471,13 @@ namespace WpfAppTest.Action_Sent_Accumulator
                         {
                             foreach (KeyValuePair<string, string> nn in Process_Handle.activeProcessDict1)
                             {
-                               qw2 = nn.Key;
+                               processName = nn.Key;
                                activeApp1 = nn.Value;
 
                                 //execute the method passed as a delegate with the actual part of the command
                                 if (activeApp == activeApp1)
                                 {
-                                    method(qw2);
+                                    method(processName);
                                     break;
                                 }
                             }
