@@ -19,10 +19,10 @@ namespace WpfAppTest.CustomizeSentence.AddSentence
         /// </summary>
         public static MySqlConnection con;
         /// <summary>
-        /// Later pages read applist2[0], so Next only navigates after at least one app is added.
+        /// Later pages read selectedApps[0], so Next only navigates after at least one app is added.
         /// </summary>
-        public static List<string> applist2;
-        private List<string> applist1;
+        public static List<string> selectedApps;
+        private List<string> dbApps;
         private List<int> permList;   //permission list selected
         private List<int> permList1; //app_id	list
         public ApplicationPage()
@@ -43,7 +43,7 @@ namespace WpfAppTest.CustomizeSentence.AddSentence
         /// </summary>
         private List<string> GetDBApps()
         {
-            applist1 = new List<string>();
+            dbApps = new List<string>();
             permList = new List<int>();
             permList1 = new List<int>();
 
@@ -57,18 +57,18 @@ namespace WpfAppTest.CustomizeSentence.AddSentence
             {
                 // One query per app id. An id with no application row adds nothing, so names keep
                 // app id order.
-                applist1.AddRange(DB_Handle.SelectStrCmd("SELECT app_display_name FROM mydb.applications WHERE app_id = " + permList1[i] + ";", con));
+                dbApps.AddRange(DB_Handle.SelectStrCmd("SELECT app_display_name FROM mydb.applications WHERE app_id = " + permList1[i] + ";", con));
             }
-            applist1.TrimExcess();
+            dbApps.TrimExcess();
                       
-            return applist1; 
+            return dbApps; 
         }
 
         private void DB_Aps_to_listbox()
         {
             GetDBApps();
 
-            foreach (var item in applist1)
+            foreach (var item in dbApps)
             {
                  listBox1.Items.Add(item);
             }
@@ -100,16 +100,16 @@ namespace WpfAppTest.CustomizeSentence.AddSentence
         private void next_button1_Click(object sender, RoutedEventArgs e)
         {
             // Rebuilt on every Next, so apps from an earlier visit do not carry over.
-            applist2 = new List<string>();
+            selectedApps = new List<string>();
             if (listBox2.Items.Count != 0)
             {
                 foreach (var item in listBox2.Items)
                 {
                     // The cast holds because list items only ever come from the string list built
                     // in GetDBApps.
-                    applist2.Add((string)item);
+                    selectedApps.Add((string)item);
                 }
-                applist2.TrimExcess();
+                selectedApps.TrimExcess();
              
                 this.NavigationService.Navigate(new PageTypeSentennce());
             }

@@ -34,7 +34,7 @@ namespace WpfAppTest.CustomizeSentence.AddSentence
             progressBar1.Value = 55;
 
             expander1.IsExpanded = true;
-            expander1.Content = ApplicationPage.applist2[0];
+            expander1.Content = ApplicationPage.selectedApps[0];
 
             expander2.IsExpanded = true;
             expander2.Content = SelectActionPage.actionName;

@@ -69,13 +69,13 @@ namespace WpfAppTest.CustomizeSentence.AddSentence
             comboBox5.ItemsSource = comboboxOptions;
 
             expander1.IsExpanded = true;
-            // applist2 must hold at least one application, otherwise indexing [0] throws
+            // selectedApps must hold at least one application, otherwise indexing [0] throws
             // ArgumentOutOfRangeException.
-            if (ApplicationPage.applist2.Count > 1)
+            if (ApplicationPage.selectedApps.Count > 1)
             {
-                expander1.Content = ApplicationPage.applist2[0] + ", ...";
+                expander1.Content = ApplicationPage.selectedApps[0] + ", ...";
             }
-            else expander1.Content = ApplicationPage.applist2[0];
+            else expander1.Content = ApplicationPage.selectedApps[0];
 
 
 
@@ -241,16 +241,16 @@ namespace WpfAppTest.CustomizeSentence.AddSentence
                         checkMapName.InsertRange(j, DB_Handle.SelectStrCmd("SELECT app_display_name FROM mydb.applications WHERE app_id = " + checkMapId[j] + ";", ApplicationPage.con));
                     }
 
-                    for (int j = 0; j < ApplicationPage.applist2.Count; j++)
+                    for (int j = 0; j < ApplicationPage.selectedApps.Count; j++)
                     {
                         // count22 reaches checkMapName.Count only when the inner loop ends without
                         // a break, meaning no bound name matched.
                         int count22 = 0;
                         for (int k = 0; k < checkMapName.Count; k++)
                         {
-                            if (ApplicationPage.applist2[j].Equals(checkMapName[k]))
+                            if (ApplicationPage.selectedApps[j].Equals(checkMapName[k]))
                             {
-                                afterMapn.Insert(ctitle, ApplicationPage.applist2[j]);
+                                afterMapn.Insert(ctitle, ApplicationPage.selectedApps[j]);
                                 ctitle++;
                                 break;
                             }
@@ -259,19 +259,19 @@ namespace WpfAppTest.CustomizeSentence.AddSentence
                         }
                         if (count22 == checkMapName.Count)
                         {
-                            afterMapy.Add(ApplicationPage.applist2[j]);
+                            afterMapy.Add(ApplicationPage.selectedApps[j]);
                         }
                     }
                     // Every selected application is already bound, so button1_Click will not
                     // navigate.
-                    if (ctitle == ApplicationPage.applist2.Count)
+                    if (ctitle == ApplicationPage.selectedApps.Count)
                         
 
                     {
                         MessageBox.Show("Current sentence is already binded to all selected applications.");
                         return false;
                     }
-                    else if (ctitle > 1 && ctitle < ApplicationPage.applist2.Count)
+                    else if (ctitle > 1 && ctitle < ApplicationPage.selectedApps.Count)
                     {
                         string setlist = "Current sentence is already binded to : " + afterMapn[0];
                         string x = ", ";
@@ -304,7 +304,7 @@ namespace WpfAppTest.CustomizeSentence.AddSentence
             }
             // No stored sentence is the same, so it is bound to none of the selected applications.
             if (afterMapy.Count + afterMapn.Count == 0)
-                afterMapy.AddRange(ApplicationPage.applist2);
+                afterMapy.AddRange(ApplicationPage.selectedApps);
             check_is_ok = true;
             return check_is_ok;
             

@@ -21,13 +21,13 @@ namespace WpfAppTest.CustomizeSentence.AddSentence
 
             expander1.IsExpanded = true;
             // Only the first chosen application is shown, with ", ..." added when there are more.
-            if (ApplicationPage.applist2.Count > 1)
+            if (ApplicationPage.selectedApps.Count > 1)
             {
-                expander1.Content = ApplicationPage.applist2[0]+", ...";
+                expander1.Content = ApplicationPage.selectedApps[0]+", ...";
             }
             else
             {
-                expander1.Content = ApplicationPage.applist2[0];
+                expander1.Content = ApplicationPage.selectedApps[0];
             }
 
             expander2.IsExpanded = true;

@@ -190,16 +190,16 @@ namespace WpfAppTest.CustomizeSentence.UpdateSentence
                         checkMapName.InsertRange(j, DB_Handle.SelectStrCmd("SELECT app_display_name FROM mydb.applications WHERE app_id = " + checkMapId[j] + ";", UpdateSentSelection.con));
                     }
 
-                    for (int t = 0; t < AddSentence.ApplicationPage.applist2.Count; t++)
+                    for (int t = 0; t < AddSentence.ApplicationPage.selectedApps.Count; t++)
                     {
                         // p counts mapped names that differ. When p reaches the count, this
                         // application is not yet bound and goes to afterMapy.
                         int p = 0;
                         for (int y = 0; y < checkMapName.Count; y++)
                         {
-                            if (AddSentence.ApplicationPage.applist2[t].Equals(checkMapName[y]))
+                            if (AddSentence.ApplicationPage.selectedApps[t].Equals(checkMapName[y]))
                             {
-                                afterMapn.Insert(k, AddSentence.ApplicationPage.applist2[t]);
+                                afterMapn.Insert(k, AddSentence.ApplicationPage.selectedApps[t]);
                                 k++;
                                 break;
                             }
@@ -207,11 +207,11 @@ namespace WpfAppTest.CustomizeSentence.UpdateSentence
                         }
                         if (p == checkMapName.Count)
                         {
-                            afterMapy.Add(AddSentence.ApplicationPage.applist2[t]);
+                            afterMapy.Add(AddSentence.ApplicationPage.selectedApps[t]);
                         }
                     }
                     // Every selected application already uses this sentence.
-                    if (k == AddSentence.ApplicationPage.applist2.Count)
+                    if (k == AddSentence.ApplicationPage.selectedApps.Count)
                     {
                         MessageBox.Show("Current sentence is already binded to all selected applications.");
 
@@ -219,7 +219,7 @@ namespace WpfAppTest.CustomizeSentence.UpdateSentence
                     }
                     else
                     {
-                        if (k > 1 && k < AddSentence.ApplicationPage.applist2.Count)
+                        if (k > 1 && k < AddSentence.ApplicationPage.selectedApps.Count)
                         {
                             String app_message = "Current sentence is already binded to : " + afterMapn[0];
                             String appString1 = ", ";
@@ -249,7 +249,7 @@ namespace WpfAppTest.CustomizeSentence.UpdateSentence
             }
             // No stored sentence is the same, so it is bound to none of the selected applications.
             if (afterMapy.Count + afterMapn.Count == 0)
-                afterMapy.AddRange(AddSentence.ApplicationPage.applist2);
+                afterMapy.AddRange(AddSentence.ApplicationPage.selectedApps);
             this.check_is_ok = true;
             return this.check_is_ok; ;
         }

@@ -32,8 +32,8 @@ namespace WpfAppTest.CustomizeSentence.UpdateSentence
         private void listbox1_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             appName = listbox1.SelectedItem.ToString();
-            // UpdateSent checks the new sentence against the applications of ApplicationPage.applist2.
-            ApplicationPage.applist2 = new List<string> { appName };
+            // UpdateSent checks the new sentence against ApplicationPage.selectedApps.
+            ApplicationPage.selectedApps = new List<string> { appName };
             listbox3.ItemsSource = null;
             listbox2.ItemsSource = DB_Handle.SelectStrCmd("SELECT m.descr_name FROM mydb.mapping m JOIN mydb.applications a" +
                 " ON a.app_id = m.app_id WHERE a.app_display_name = @app ORDER BY m.descr_id;", con, new MySqlParameter("@app", appName));
