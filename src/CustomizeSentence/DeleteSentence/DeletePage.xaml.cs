@@ -23,16 +23,16 @@ namespace WpfAppTest.CustomizeSentence.DeleteSentence
         /// previous one.
         /// </summary>
         public static MySqlConnection con;
-        private List<string> applist1;
+        private List<string> appNames;
         /// <summary>
-        /// Never cleared. Each lookup is inserted at index 0, so applist2[0] is the id of the most
+        /// Never cleared. Each lookup is inserted at index 0, so appIds[0] is the id of the most
         /// recently selected application.
         /// </summary>
-        public static List<int> applist2 = new List<int>();
-        private List<int> applist3;
-        private List<int> applist4;
-        public static List<string> applist5 = new List<string>();
-        private List<string> applist6;
+        public static List<int> appIds = new List<int>();
+        private List<int> descrIds;
+        private List<int> sentenceIds;
+        public static List<string> shortComments = new List<string>();
+        private List<string> sentences;
 
         /// <summary>
         /// Hold the current selections, set by the list box handlers.
@@ -53,13 +53,13 @@ namespace WpfAppTest.CustomizeSentence.DeleteSentence
 
         private void GetDBApps()
         {
-            applist1 = new List<string>();
+            appNames = new List<string>();
 
 
-            applist1 = DB_Handle.SelectStrCmd("SELECT app_display_name FROM mydb.applications;", con);
+            appNames = DB_Handle.SelectStrCmd("SELECT app_display_name FROM mydb.applications;", con);
 
-            applist1.TrimExcess();
-            foreach (string apps in applist1)
+            appNames.TrimExcess();
+            foreach (string apps in appNames)
             {
                 listbox1.Items.Add(apps);
             }
@@ -68,8 +68,8 @@ namespace WpfAppTest.CustomizeSentence.DeleteSentence
         private void listbox1_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
 
-            applist3 = new List<int>();
-            applist6 = new List<string>();
+            descrIds = new List<int>();
+            sentences = new List<string>();
 
             listbox2.Items.Clear();
             listbox3.Items.Clear();
@@ -77,27 +77,27 @@ namespace WpfAppTest.CustomizeSentence.DeleteSentence
             appName = listbox1.SelectedItem.ToString();
 
             // InsertRange at 0 keeps the newest id in front of ids left by earlier selections.
-            applist2.InsertRange(0, DB_Handle.SelectIntCmd("SELECT app_id FROM mydb.applications WHERE app_display_name = '" + MySqlHelper.EscapeString(appName) + "';", con));
+            appIds.InsertRange(0, DB_Handle.SelectIntCmd("SELECT app_id FROM mydb.applications WHERE app_display_name = '" + MySqlHelper.EscapeString(appName) + "';", con));
 
 
 
 
-            applist2.TrimExcess();
+            appIds.TrimExcess();
 
-            applist3 = DB_Handle.SelectIntCmd("SELECT descr_id FROM mydb.mapping WHERE app_id = " + applist2[0] + "; ", con);
+            descrIds = DB_Handle.SelectIntCmd("SELECT descr_id FROM mydb.mapping WHERE app_id = " + appIds[0] + "; ", con);
 
-            applist3.TrimExcess();
+            descrIds.TrimExcess();
 
             // One query per description id mapped to the selected application.
-            for (int i = 0; i < applist3.Count; i++)
+            for (int i = 0; i < descrIds.Count; i++)
             {
-                applist6.AddRange(DB_Handle.SelectStrCmd("SELECT descr_name FROM mydb.app_description WHERE descr_id = " + applist3[i] + "; ", con));
+                sentences.AddRange(DB_Handle.SelectStrCmd("SELECT descr_name FROM mydb.app_description WHERE descr_id = " + descrIds[i] + "; ", con));
 
             }
 
 
 
-            foreach (string apps in applist6)
+            foreach (string apps in sentences)
             {
                 listbox2.Items.Add(apps);
             }
@@ -109,7 +109,7 @@ namespace WpfAppTest.CustomizeSentence.DeleteSentence
         private void listbox2_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
 
-            applist4 = new List<int>();
+            sentenceIds = new List<int>();
 
             listbox3.Items.Clear();
 
@@ -122,16 +122,16 @@ namespace WpfAppTest.CustomizeSentence.DeleteSentence
                 {
 
 
-                    applist4 = DB_Handle.SelectIntCmd("SELECT descr_id FROM mydb.app_description WHERE descr_name = '" + MySqlHelper.EscapeString(appSentence) + "';", con);
+                    sentenceIds = DB_Handle.SelectIntCmd("SELECT descr_id FROM mydb.app_description WHERE descr_name = '" + MySqlHelper.EscapeString(appSentence) + "';", con);
 
-                    applist4.TrimExcess();
+                    sentenceIds.TrimExcess();
 
                     // Only the first description id and its first short comment are used.
-                    applist5 = DB_Handle.SelectStrCmd("SELECT descr_short_comment FROM mydb.mapping WHERE descr_id = " + applist4[0] + ";", con);
+                    shortComments = DB_Handle.SelectStrCmd("SELECT descr_short_comment FROM mydb.mapping WHERE descr_id = " + sentenceIds[0] + ";", con);
 
-                    applist5.TrimExcess();
+                    shortComments.TrimExcess();
 
-                    listbox3.Items.Add(applist5[0]);
+                    listbox3.Items.Add(shortComments[0]);
 
 
                 }

@@ -17,8 +17,8 @@ namespace WpfAppTest.CustomizeSentence.DeleteSentence
             InitializeComponent();
             textBox1.Text = DeletePage.appName;
             textBox2.Text = DeletePage.appSentence;
-            // Takes the first comment entry and throws if DeletePage.applist5 is empty.
-            textBox3.Text = DeletePage.applist5[0];
+            // Takes the first comment entry and throws if DeletePage.shortComments is empty.
+            textBox3.Text = DeletePage.shortComments[0];
         }
 
         private List<int> sentenceID;
@@ -45,7 +45,7 @@ namespace WpfAppTest.CustomizeSentence.DeleteSentence
                 sentenceID.AddRange(DB_Handle.SelectIntCmd("SELECT descr_id FROM mydb.app_description WHERE descr_name = '" + EscapeSql(DeletePage.appSentence) + "';", DeletePage.con));
                 // If no description matches, sentenceID[0] throws ArgumentOutOfRangeException,
                 // which is not a MySqlException and so passes through the catch.
-                DB_Handle.Delete("DELETE FROM mydb.mapping WHERE descr_id = " + sentenceID[0]+ " AND app_id ="+DeletePage.applist2[0]+" AND descr_short_comment ='"+ EscapeSql(DeletePage.applist5[0]) + "' ;", DeletePage.con);
+                DB_Handle.Delete("DELETE FROM mydb.mapping WHERE descr_id = " + sentenceID[0]+ " AND app_id ="+DeletePage.appIds[0]+" AND descr_short_comment ='"+ EscapeSql(DeletePage.shortComments[0]) + "' ;", DeletePage.con);
 
                 //Delete sentence from app Table
                 DB_Handle.Delete("DELETE FROM mydb.app_description WHERE descr_id =" + sentenceID[0] + ";", DeletePage.con);

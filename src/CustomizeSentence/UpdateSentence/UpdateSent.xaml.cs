@@ -58,14 +58,14 @@ namespace WpfAppTest.CustomizeSentence.UpdateSentence
         public UpdateSent()
         {
             InitializeComponent();
-            // These values come from static fields of UpdateSentSelection. applist5 must hold at
-            // least one entry, or [0] throws.
+            // These values come from static fields of UpdateSentSelection. shortComments must hold
+            // at least one entry, or [0] throws.
             this.textBox4.Text = UpdateSentSelection.appSentence;
             this.comboBox1.ItemsSource = comboboxOptions;
             this.comboBox3.ItemsSource = comboboxOptions;
             this.comboBox5.ItemsSource = comboboxOptions;
             this.expander1.IsExpanded = true; this.expander1.Content = UpdateSentSelection.appName;
-            this.expander2.IsExpanded = true; this.expander2.Content = UpdateSentSelection.applist5[0];
+            this.expander2.IsExpanded = true; this.expander2.Content = UpdateSentSelection.shortComments[0];
             // Update stays grey and non-focusable until at least one command has been added.
             this.button1.Focusable = false;
             this.button1.Foreground = Brushes.Gray;

@@ -19,7 +19,7 @@ namespace WpfAppTest.CustomizeSentence.UpdateSentence
         /// <summary>
         /// The short commands of the chosen sentence.
         /// </summary>
-        public static List<string> applist5;
+        public static List<string> shortComments;
 
         public UpdateSentSelection()
         {
@@ -45,9 +45,9 @@ namespace WpfAppTest.CustomizeSentence.UpdateSentence
             if (listbox2.SelectedItem != null)
             {
                 appSentence = listbox2.SelectedItem.ToString();
-                applist5 = DB_Handle.SelectStrCmd("SELECT descr_short_comment FROM mydb.mapping WHERE descr_name = @sentence;",
+                shortComments = DB_Handle.SelectStrCmd("SELECT descr_short_comment FROM mydb.mapping WHERE descr_name = @sentence;",
                     con, new MySqlParameter("@sentence", appSentence));
-                listbox3.ItemsSource = applist5;
+                listbox3.ItemsSource = shortComments;
             }
         }
 
