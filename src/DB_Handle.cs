@@ -141,8 +141,6 @@ namespace WpfAppTest
 
                 da.Fill(dt);
 
-                int rows = dt.Rows.Count;
-
                 List<String> list = new List<string>();
                 foreach (DataRow dr in dt.Rows)
                 {
@@ -178,8 +176,6 @@ namespace WpfAppTest
                 DataTable dt = new DataTable();
 
                 da.Fill(dt);
-
-                int rows = dt.Rows.Count;
 
                 List<int> list = new List<int>();
                 foreach (DataRow dr in dt.Rows)

@@ -236,17 +236,13 @@ namespace WpfAppTest.Gesture_Rec
         //Calculates 3D distance between two points
         public float Distance3D(double x1, double y1, double z1, double x2, double y2, double z2)
         {
-            float val = 0;
-
             double x = Math.Pow((x2 - x1), 2.0);
             double y = Math.Pow((y2 - y1), 2.0);
             double z = Math.Pow((z2 - z1), 2.0);
 
             double three_D = x + y + z;
 
-            val = (float)Math.Sqrt(three_D);
-
-            return val;
+            return (float)Math.Sqrt(three_D);
         }
 
         //Calculate body angle between three joints

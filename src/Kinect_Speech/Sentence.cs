@@ -8,11 +8,8 @@ namespace WpfAppTest.Kinect_Speech
     /// </summary>
     class Sentence
     {
-        string[] words1;
-        bool[] segments1;
-
-        public string[] words { get => words1; set => words1 = value; }
-        public bool[] segments { get => segments1; set => segments1 = value; }
+        public string[] words { get; set; }
+        public bool[] segments { get; set; }
 
         public Sentence(string sentence)
         {
@@ -53,8 +50,7 @@ namespace WpfAppTest.Kinect_Speech
         private string[] splitWords(string sentence)
         {
             // An empty sentence gives one empty word, so the arrays are never zero-length.
-            string[] words = sentence.Split(' ');
-            return words;
+            return sentence.Split(' ');
         }
 
 

@@ -123,9 +123,8 @@ namespace WpfAppTest.Kinect_Speech
 
 
             // FirstOrDefault gives null when no installed recognizer matches.
-            var x = SpeechRecognitionEngine.InstalledRecognizers()
+            return SpeechRecognitionEngine.InstalledRecognizers()
                 .Where(matchingFunc).FirstOrDefault();
-            return x;
         }
 
         /// <summary>
