@@ -61,7 +61,7 @@ namespace WpfAppTest.CustomizeSentence.AddSentence
             {
                 XmlDocument doc = new XmlDocument();
                 doc.XmlResolver = null;
-                doc.Load(Proj_folder.Project_folder.GetProject_folder() + @"\GrammarsXML\Grammar1.xml"); ;
+                doc.Load(Proj_folder.Project_folder.GetProject_folder() + @"\GrammarsXML\Grammar1.xml");
 
                 // This matches every element named "item" at any depth.
                 XmlNodeList attributeNodes = doc.GetElementsByTagName("item");
